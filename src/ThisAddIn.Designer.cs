@@ -9,6 +9,8 @@ namespace OutlookAddOn
         
         private static global::Microsoft.Office.Tools.Outlook.Factory _factory;
 
+        private static ThisAddIn _ThisAddIn;
+
         private static ThisRibbonCollection _ThisRibbonCollection;
 
         private static ThisFormRegionCollection _ThisFormRegionCollection;

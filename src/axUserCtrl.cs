@@ -22,6 +22,7 @@ namespace OutlookAddOn
 		private readonly iWorker _oWorker;
 		private Thread _workerThread;
 		private MailItem _oCurMail;
+		private readonly ThisAddIn _oAddInCls;
 
 		public delegate void Add(TreeNode oNode);
 		public delegate void AddSub(TreeNode oNode, TreeNode oSubNode);
@@ -221,8 +222,12 @@ namespace OutlookAddOn
 		private void OnNodeDblClick(object sender, TreeNodeMouseClickEventArgs e)
 		{
 			var strDir = e.Node.Tag as string;
+			// Mono's shell execute does not hand a folder on to xdg-open, so it is called directly there
 			if (Directory.Exists(strDir))
-				Process.Start(strDir);
+				if (Type.GetType("Mono.Runtime") != null)
+					Process.Start("xdg-open", "\"" + strDir + "\"");
+				else
+					Process.Start(strDir);
 		}
 
 		private void StoreCurEmail(TreeNode oNode)

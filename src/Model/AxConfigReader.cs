@@ -21,7 +21,7 @@ namespace OutlookAddOn.Model
 			this._doc = new XmlDocument();
 			try // Loading document from XML
 			{
-				var strConfigFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase), "OutlookAddOn.xml");
+				var strConfigFilePath = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath), "OutlookAddOn.xml");
 				// DTD processing is prohibited, so a configuration file containing a DTD fails to
 				// load and the document stays empty.
 				var oSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit };
