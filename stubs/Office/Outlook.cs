@@ -11,7 +11,7 @@ namespace Microsoft.Office.Interop.Outlook
 
 	public enum OlAddressEntryUserType { olExchangeUserAddressEntry = 0, olExchangeRemoteUserAddressEntry = 5 }
 
-	public enum OlCategoryColor { olCategoryColorNone = -1 }
+	public enum OlCategoryColor { }
 
 	public class Application
 	{
@@ -156,7 +156,7 @@ namespace Microsoft.Office.Interop.Outlook
 	{
 		public Recipient Add(string strName)
 		{
-			var oRecipient = new Recipient { Name = strName };
+			var oRecipient = new Recipient();
 			Add(oRecipient);
 			return oRecipient;
 		}
@@ -164,7 +164,6 @@ namespace Microsoft.Office.Interop.Outlook
 
 	public class Recipient
 	{
-		public string Name { get; set; }
 		public PropertyAccessor PropertyAccessor { get; } = new PropertyAccessor();
 	}
 
