@@ -53,7 +53,7 @@ namespace OutlookAddOn
 					MessageBox.Show(@"Error on reading of configuration!", @"Check Configuration", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 
-				// Reading failures throw rather than return false, so they land in the empty catch
+				// Reading failures throw rather than return false, so they land in the catch below
 				// and AddOnTitle stays empty.
 				if (!_oWorker.ReadConfigFile())
 				{
@@ -66,7 +66,7 @@ namespace OutlookAddOn
 			}
 			catch (Exception)
 			{
-
+				MessageBox.Show(@"Error on reading of configuration!", @"Check Configuration", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 
 		}
@@ -96,9 +96,16 @@ namespace OutlookAddOn
 			if (oMail == null)
 				return;
 
-			// Invoke keeps the tree update on the control's UI thread even when this is called
-			// from elsewhere.
-			treeView.Invoke(new Reset(ResetTreeView));
+			// The search for the mail chosen before must add nothing to the tree of this one
+			if (_workerThread != null)
+			{
+				_workerThread.Abort();
+				_workerThread.Join();
+			}
+
+			// BeginInvoke keeps the tree update on the control's UI thread even when this is called
+			// from elsewhere, and queues it behind the nodes that the stopped search handed over.
+			treeView.BeginInvoke(new Reset(ResetTreeView));
 			
 			_oCurMail = oMail;
 			var sAddress = String.Empty;
@@ -263,6 +270,8 @@ namespace OutlookAddOn
 			}
 			catch (Exception)
 			{
+				lblInfo.Text = @"Error on storing Email!";
+				MessageBox.Show(@"Error occured", @"Error on storing Email!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 
 		}

@@ -47,6 +47,12 @@ namespace OutlookAddOn.Model
                     oItem.SaveAs(AttachmentPath, OlSaveAsType.olMSG);
                 }
             }
+            else
+            {
+                // Without attachments the whole message is saved as well.
+                AttachmentPath = Path.Combine(strFolder, "OutlookAddOn") + ".MSG";
+                oItem.SaveAs(AttachmentPath, OlSaveAsType.olMSG);
+            }
         }
 
         /// <summary>

@@ -87,6 +87,7 @@ namespace OutlookAddOn.Tests
 		{
 			oApp.ActiveExplorer().ClearSelection();
 			oApp.ActiveExplorer().AddToSelection(oMail);
+			System.Windows.Forms.Application.DoEvents();
 		}
 
 		static bool ShowsFolderWithTwoSubfolders()
@@ -200,6 +201,10 @@ namespace OutlookAddOn.Tests
 		{
 			OnUi(() =>
 			{
+				// The search for a mail chosen just before must add nothing once the next is chosen
+				oApp.ActiveExplorer().ClearSelection();
+				oApp.ActiveExplorer().AddToSelection(Received("a@example.com", NewFile("u.txt")));
+				Thread.Sleep(300);
 				foreach (var oMail in new[] { Received("b@example.com", NewFile("b.txt")), Received("m@example.com", NewFile("m.txt")),
 					Received("x@example.com", NewFile("x.txt")), Received("a@example.com", null) })
 				{
@@ -229,11 +234,15 @@ namespace OutlookAddOn.Tests
 		}
 
 		[Fact]
-		public void AnAttachmentNamedOnlyDotsSavesTheWholeMessage()
+		public void AnAttachmentNamedOnlyDotsOrNoAttachmentSavesTheWholeMessage()
 		{
-			var oSaved = new axMailObject(Received("a@example.com", ".."));
-			Assert.Equal("OutlookAddOn.MSG", Path.GetFileName(oSaved.AttachmentPath));
-			Assert.True(File.Exists(oSaved.AttachmentPath));
+			foreach (var strAttachment in new[] { "..", null })
+			{
+				var oSaved = new axMailObject(Received("a@example.com", strAttachment));
+				Assert.Equal("OutlookAddOn.MSG", Path.GetFileName(oSaved.AttachmentPath));
+				Assert.True(File.Exists(oSaved.AttachmentPath));
+				File.Delete(oSaved.AttachmentPath);
+			}
 		}
 	}
 }
