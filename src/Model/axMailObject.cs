@@ -65,7 +65,7 @@ namespace OutlookAddOn.Model
         {
             // MAPI property holding the SMTP address, used when an Exchange entry is not a user
             // entry.
-            const string PR_SMPT_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
+            const string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
             if (mail == null)
                 return string.Empty;
 
@@ -89,7 +89,7 @@ namespace OutlookAddOn.Model
                             }
                             else
                             {
-                                senderEmailAddress = oAddEntry.PropertyAccessor.GetProperty(PR_SMPT_ADDRESS) as string;
+                                senderEmailAddress = oAddEntry.PropertyAccessor.GetProperty(PR_SMTP_ADDRESS) as string;
                             }
                         }
                         catch
@@ -114,7 +114,7 @@ namespace OutlookAddOn.Model
         public static string GetSMTPAddressForRecipients(MailItem mail)
         {
             var strBuilder = new StringBuilder();
-            const string PR_SMPT_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
+            const string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
             if (mail == null)
                 return string.Empty;
 
@@ -126,7 +126,7 @@ namespace OutlookAddOn.Model
                 foreach (Recipient recipient in recipients)
                 {
                     var pa = recipient.PropertyAccessor;
-                    string smtpAddress = pa.GetProperty(PR_SMPT_ADDRESS).ToString();
+                    string smtpAddress = pa.GetProperty(PR_SMTP_ADDRESS).ToString();
                     if (!string.IsNullOrEmpty(smtpAddress))
                     {
                         strBuilder.Append(smtpAddress).Append(";");
