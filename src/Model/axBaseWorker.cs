@@ -39,7 +39,7 @@ namespace OutlookAddOn.Model
 			return _nMode;
 		}
 
-		public virtual bool StoreEmailObject(axMailObject oMail, string strSubject = null)
+		public virtual bool StoreEmailObject(axMailObject oMail, string sPath = null)
 		{
 			return false;
 		}
