@@ -149,13 +149,13 @@ namespace OutlookAddOn
 			try
 			{
                 // Runs on the worker thread, so every tree change goes through Invoke.
-                foreach (var oMailInfo in lst)
+                foreach (var oFolderInfo in lst)
 				{
 					// Image index 0 marks the root folder; OnDragOver rejects drops on it.
-					var oNode = new TreeNode(oMailInfo.Name) {ImageIndex = 0, Tag = oMailInfo.Tag, ToolTipText = oMailInfo.ToolTip};
+					var oNode = new TreeNode(oFolderInfo.Name) {ImageIndex = 0, Tag = oFolderInfo.Tag, ToolTipText = oFolderInfo.ToolTip};
 					treeView.Invoke(new Add(AddNode), oNode);
 
-					RecAddSubItems(oMailInfo, ref oNode);
+					RecAddSubItems(oFolderInfo, ref oNode);
 				}
 			}
 			catch (XmlException)

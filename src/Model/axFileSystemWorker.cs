@@ -61,13 +61,13 @@ namespace OutlookAddOn.Model
 			// further and adds no nodes.
 			if (!string.IsNullOrEmpty(strVal) && Directory.Exists(strVal))
 			{
-				var oMailInfo = new axTreeViewItem(strVal, strVal, strVal);
-				lstVal.Add(oMailInfo);
+				var oFolderInfo = new axTreeViewItem(strVal, strVal, strVal);
+				lstVal.Add(oFolderInfo);
 
 				foreach (var str in Directory.GetDirectories(strVal))
 				{
 					var strName = Path.GetFileName(str);
-					oMailInfo.AddSubItem(new axTreeViewItem(strName, str, str));
+					oFolderInfo.AddSubItem(new axTreeViewItem(strName, str, str));
 				}
 			}
 
