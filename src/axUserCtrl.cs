@@ -245,8 +245,7 @@ namespace OutlookAddOn
 				// tree still shows folders.
 				if (oNode != null && _oCurMail.Attachments.Count > 0)
 				{
-					var strNodeName = oNode.Tag;
-					if (MessageBox.Show(@"Would you like to store this Email in  '" + strNodeName + @"' ?", @"Store Email?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+					if (MessageBox.Show(@"Would you like to store this Email in  '" + oNode.Tag + @"' ?", @"Store Email?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 					{
 						// Saving to the temp folder happens here, before the worker moves the file
 						// into the node's folder.

@@ -70,7 +70,6 @@ namespace OutlookAddOn.Model
 		/// </summary>
 		public virtual bool ReadConfigFile()
 		{
-			var bRetVal = true;
 			// The numeric "mode" value selects which worker the control creates.
 			_nMode = (enMode)Convert.ToInt32(AxConfigReader.Instance.GetField("config", "mode"));
 			_sOutlookTitle = AxConfigReader.Instance.GetField("config", "outlook-title");
@@ -78,7 +77,7 @@ namespace OutlookAddOn.Model
 			_sMessageText = AxConfigReader.Instance.GetField("config", "outlook-msg-success");
 			_nCategorieColour = Convert.ToInt32(AxConfigReader.Instance.GetField("config", "outlook-category-colour"));
 
-			return bRetVal;
+			return true;
 		}
 
 		public virtual void GetResultList()

@@ -151,9 +151,8 @@ namespace OutlookAddOn.Model
             try
             {
                 // Remove last ';'
-                var nPosSep = emailAddress.Length;
                 // Cuts the trailing ';', e.g. "a@x;b@y;" becomes "a@x;b@y".
-                emailAddress = strBuilder.ToString().Substring(0, nPosSep - 1);
+                emailAddress = strBuilder.ToString().Substring(0, emailAddress.Length - 1);
             }
             catch
             {
